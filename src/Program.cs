@@ -1,0 +1,13 @@
+using System;
+using System.Windows.Forms;
+
+namespace Editor {
+	public class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.Run(new LogFileViewer());
+		}
+	}
+}

@@ -268,12 +268,14 @@ namespace Editor {
 			String filteredText = "";
 			
 			// searchLevel looks like "[TRACE [ERROR ". Splitting on spaces leaves a trailing empty
-			// entry, which the empty check skips. A line is kept when it contains "[" plus a
+			// entry, which the empty check skips. A line is kept once when it contains "[" plus a
 			// checked tag, matched case-sensitively.
 			foreach (String strLine in unFilteredText.Split('\n'))
 				foreach (String strLevel in searchLevel.Split(' '))
-					if (strLevel != "" && strLine.IndexOf(strLevel) != -1)
+					if (strLevel != "" && strLine.IndexOf(strLevel) != -1) {
 						filteredText += strLine + "\n";
+						break;
+					}
 
 			textBox1.Text = filteredText;
 		}

@@ -129,10 +129,10 @@ public class LogFileViewerTests : IDisposable
 		Assert.Contains("2 [INFO] hello", Shown);
 		Assert.DoesNotContain("untagged", Shown);
 
-		File.AppendAllText(Path.Combine(folder, "app.log"), "7 [ERROR] later\n");
+		File.AppendAllText(Path.Combine(folder, "app.log"), "7 [ERROR] later than [INFO] hello\n");
 		Click(error);
 		Assert.Contains("4 [ERROR] boom", Shown);
-		Assert.Contains("7 [ERROR] later", Shown);
+		Assert.Single(Shown.Split('\n'), line => line == "7 [ERROR] later than [INFO] hello");
 		Assert.DoesNotContain("untagged", Shown);
 	}
 

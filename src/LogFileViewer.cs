@@ -218,7 +218,7 @@ namespace Editor {
 			// label1
 			// 
 			this.label1.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Bold);
-			this.label1.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(224)), ((System.Byte)(224)), ((System.Byte)(224)));
+			this.label1.ForeColor = System.Drawing.Color.FromArgb(224, 224, 224);
 			this.label1.Location = new System.Drawing.Point(3, 3);
 			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(564, 26);

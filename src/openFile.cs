@@ -31,7 +31,7 @@ namespace Editor {
 			// 
 			// fileList
 			// 
-			this.fileList.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(224)), ((System.Byte)(224)), ((System.Byte)(224)));
+			this.fileList.ForeColor = System.Drawing.Color.FromArgb(224, 224, 224);
 			this.fileList.Location = new System.Drawing.Point(3, 29);
 			this.fileList.Name = "fileList";
 			this.fileList.Size = new System.Drawing.Size(394, 220);

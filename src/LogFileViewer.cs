@@ -306,8 +306,7 @@ namespace Editor {
 		void open_folder_Click(object sender, System.EventArgs e)
 		{
 			openFile open_window = new openFile();
-			DialogResult dr = open_window.ShowDialog();
-			if (dr == DialogResult.Cancel)
+			if (open_window.ShowDialog() == DialogResult.Cancel)
 				return;
 			
 			currentFile = open_window.fileName;
